@@ -66,9 +66,8 @@ public class BaseUI : MonoBehaviour
     {
         if (this.SensitivityBar != null)
         {
-            // PlayerPrefs.GetFloat returns 0 when the key has never been saved, so on first run
-            // the slider starts at 0.
-            this.SensitivityBar.value = PlayerPrefs.GetFloat("Sensitivity");
+            // With no saved value yet, the slider starts at the live mouse-look's sensitivity.
+            this.SensitivityBar.value = PlayerPrefs.GetFloat("Sensitivity", this.ref_InGameUIController.ref_SmoothMouseLook.sensitivity);
         }
     }
 

@@ -116,12 +116,11 @@ public class InGameController : MonoBehaviour {
 				seconds = SurvivalTimer % 60;
 				// Example: 125.4 seconds left gives minutes 2 and seconds 5, shown as "2:05".
 				minutes = Mathf.Round (minutes);
-				seconds = Mathf.Round (seconds);
+				seconds = Mathf.Floor (seconds);
 
 				if (SurvivalTimer > 0) {
 					string Displaymin = string.Empty;
 					Displaymin = minutes.ToString ();
-					// Rounding can turn 59.6 seconds into 60, which then shows as ":60".
 					if (seconds < 10) {
 						Displaymin = Displaymin + ":0" + seconds + " ";
 					} else {
@@ -154,10 +153,10 @@ public class InGameController : MonoBehaviour {
 								TotalEnemiesKilled = 0;
 								SelectedMission = mission.MissionName;
 								if(mission.MissionName.Equals("Bonus Mission")){
-									// Random.Range with integers excludes its upper bound, so the
-									// last spawn point is never chosen. This sets the level index
-									// that the lines below read.
-									MissionManager.Instacne.SelectedLevel = Random.Range(0, mission.PlayerPos.Length-1);
+									// Random.Range with integers excludes its upper bound, so any
+									// spawn point can be chosen. This sets the level index that the
+									// lines below read.
+									MissionManager.Instacne.SelectedLevel = Random.Range(0, mission.PlayerPos.Length);
 								}
 								 levelNo = MissionManager.Instacne.SelectedLevel;
 
@@ -202,9 +201,8 @@ public class InGameController : MonoBehaviour {
 
 	public Material GetRandomZombieTexture() {
 
-		// The integer upper bound is excluded, so the last texture is never chosen and an array
-		// with one element always returns entry 0.
-		Material mat = ZombieTexture [Random.Range (0, ZombieTexture.Length-1)];
+		// The integer upper bound is excluded, so any texture can be chosen.
+		Material mat = ZombieTexture [Random.Range (0, ZombieTexture.Length)];
 
 		return mat;
 	}

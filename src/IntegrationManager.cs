@@ -190,10 +190,12 @@ public class IntegrationManager : MonoBehaviour
 
     public void LogEvent(string Category, string Action, string label)
     {
+        FirebaseAnalytics.LogEvent(Category, new Dictionary<string, object> { { "action", Action }, { "label", label } });
     }
 
     public void LogEventWithValue(string Category, string Action, string label, int value)
     {
+        FirebaseAnalytics.LogEvent(Category, new Dictionary<string, object> { { "action", Action }, { "label", label }, { "value", value } });
     }
 
     public void LogScreen(string screenName)
