@@ -81,7 +81,7 @@ static class Program
     /// <summary>The scene, then each active object's text, slider value, locked button, image and tag.</summary>
     static void Show()
     {
-        Console.WriteLine("scene: " + Engine.SceneName);
+        Console.WriteLine("screen: " + Engine.SceneName);
         foreach (GameObject o in Engine.Objects.Where(o => o.activeInHierarchy))
         {
             if (o.tag != "Untagged") Console.WriteLine("[" + o.tag + "] " + o.name + (o.tag == "Player" ? " at " + o.transform.position : ""));
