@@ -3,6 +3,13 @@ using Xunit;
 /// <summary>Main menu, weapon store, popups and the ads hub (jobs 1 to 8 and 16).</summary>
 public class MenuTests
 {
+    /// <summary>Tries to buy the 4000-coin sniper with the starting 1500, which opens the popup.</summary>
+    static readonly string[] BuySniper =
+    {
+        "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon",
+        "WeaponUIController.NextWeopon", "WeaponUIController.PurchaseWeapon",
+    };
+
     [Fact]
     public void FirstStartSeedsTheSave_AndASecondStartKeepsIt()
     {
@@ -97,8 +104,7 @@ public class MenuTests
     [Fact]
     public void PopUpGivesVideoCash_OrSaysNoVideo_AndClosesOrRates()
     {
-        string[] buySniper = { "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "WeaponUIController.PurchaseWeapon" };
-        string filled = Game.Play(Game.NewSave(), buySniper.Concat(new[]
+        string filled = Game.Play(Game.NewSave(), BuySniper.Concat(new[]
         {
             "GenericPopUp.PopUpAction", "show", "GenericPopUp.SetPopUp RATE US,ENJOYING THE GAME?,RATE,RATEUS", "GenericPopUp.PopUpAction", "show",
         }).ToArray());
@@ -108,7 +114,7 @@ public class MenuTests
         Assert.Contains("open: https://play.google.com/store/apps/details?id=com.studio.zombieshooter", filled);
         Assert.DoesNotContain("[PopUp]", screens[1]);
 
-        screens = Game.Screens(Game.PlayWithNoFill(Game.NewSave(), "unity,admob", buySniper.Concat(new[]
+        screens = Game.Screens(Game.PlayWithNoFill(Game.NewSave(), "unity,admob", BuySniper.Concat(new[]
         {
             "GenericPopUp.PopUpAction", "show", "GenericPopUp.SetPopUp SORRY,,OK,OK", "GenericPopUp.PopUpAction", "show",
         }).ToArray()));
@@ -149,8 +155,7 @@ public class MenuTests
         Assert.Contains("ad: Unity video", noAdMob);
         Assert.Contains("ad: house ad", Game.PlayWithNoFill(Game.NewSave(), "unity,admob", ads));
 
-        string video = Game.PlayWithNoFill(Game.NewSave(), "unity", "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon",
-            "WeaponUIController.PurchaseWeapon", "GenericPopUp.PopUpAction", "show");
+        string video = Game.PlayWithNoFill(Game.NewSave(), "unity", BuySniper.Concat(new[] { "GenericPopUp.PopUpAction", "show" }).ToArray());
         Assert.Contains("ad: AdMob rewarded video", video);
         Assert.Contains("Coins: 2000", video);
     }
