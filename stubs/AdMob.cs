@@ -67,7 +67,7 @@ namespace AndroidAdMob
         public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size) => new GoogleMobileAdBanner();
     }
 
-    /// <summary>A banner loads as it is made and then shows, unless told not to show on load.</summary>
+    /// <summary>A banner loads as it is made and shows at once; ShowOnLoad matters only to one still loading.</summary>
     public class GoogleMobileAdBanner
     {
         public bool IsLoaded, IsOnScreen, ShowOnLoad = true;
@@ -75,7 +75,7 @@ namespace AndroidAdMob
         public GoogleMobileAdBanner()
         {
             IsLoaded = Client.Fill;
-            if (IsLoaded && ShowOnLoad) Show();
+            if (IsLoaded) Show();
         }
 
         public void Show()
