@@ -60,10 +60,9 @@ public class WeaponUIController : MonoBehaviour {
 
 	public void SetWeaponToMP5ForTutorial()
 	{
-		// The index stays at 0 while the name becomes the MP5, so the next Next or Previous press
-		// moves from the first entry and not from the MP5.
-		CurrentWeaponIndex = 0;
+		// The index follows the MP5's place in AlWeapons, so Next or Previous moves on from it.
 		CurrentWeaponName = "Rifle MP5";
+		CurrentWeaponIndex = System.Array.FindIndex (AlWeapons, weapon => weapon.name.Equals (CurrentWeaponName));
 		UpdateWeaponUI (CurrentWeaponName);
 	}
 

@@ -45,11 +45,13 @@ public class MenuTests
         string[] screens = Game.Screens(Game.Play(Game.NewSave(),
             "WeaponUIController.WeaponsScreen", "WeaponUIController.PreWeapon", "show",
             "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon",
-            "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "show"));
+            "WeaponUIController.NextWeopon", "WeaponUIController.NextWeopon", "show",
+            "WeaponUIController.SetWeaponToMP5ForTutorial", "WeaponUIController.NextWeopon", "show"));
         foreach (string line in new[] { "Weapon: Pistol M1911", "Price: 500", "Damage: 20%", "Accuracy: 60%", "Reload: 1SEC", "FireRate: 30%", "Buy: BUY", "[Model] Pistol M1911" })
             Assert.Contains(line, screens[0]);
         Assert.Contains("Weapon: Sniper M24", screens[1]);
         Assert.Contains("[Model] Sniper M24", screens[1]);
+        Assert.Contains("Weapon: Shotgun SPAS", screens[2]);
         Assert.All(screens, s => Assert.Equal(1, Game.Count(s, "[Model]")));
     }
 
