@@ -53,10 +53,6 @@ public class BaseUI : MonoBehaviour
 
     private float totalXp = 25f;
 
-    public BaseUI()
-    {
-    }
-
     private void Awake()
     {
         this.ref_InGameUIController = UnityEngine.Object.FindObjectOfType<InGameUIController>();

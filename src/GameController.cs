@@ -18,10 +18,6 @@ public class GameController : Singleton<GameController>
 
     public string CurrentMenu = "MainMenu";
 
-    public GameController()
-    {
-    }
-
     private void Awake()
     {
         // First run: stores 0 so level 0 is playable. SelectedLevel keeps its default of 0.

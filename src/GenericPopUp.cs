@@ -19,10 +19,6 @@ public class GenericPopUp : MonoBehaviour
 
     private static Dictionary<string, int> ho;
 
-    public GenericPopUp()
-    {
-    }
-
     /// <summary>
     /// Action is matched by PopUpAction against "WatchVideo", "OK" and "RATEUS".
     /// </summary>

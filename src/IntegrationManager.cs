@@ -68,10 +68,6 @@ public class IntegrationManager : MonoBehaviour
         }
     }
 
-    public IntegrationManager()
-    {
-    }
-
     private void AdmobRewardedVideoComplete(string reward, int amount)
     {
         MonoBehaviour.print("RewardedVideoCompleted");

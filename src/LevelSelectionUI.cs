@@ -16,10 +16,6 @@ public class LevelSelectionUI : MonoBehaviour
 
     public Slider LoadingBar;
 
-    public LevelSelectionUI()
-    {
-    }
-
     private void Awake()
     {
         this.unLockedLevels = Singleton<GameController>.Instance.getUnlockedLevels();

@@ -14,10 +14,6 @@ public class MainMenuTutorial : MonoBehaviour
 
     private int index;
 
-    public MainMenuTutorial()
-    {
-    }
-
     private void Start()
     {
         if (!WeaponsStoreController.Instacne.GetEquipedWeapon().Equals("NON"))
