@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,8 +16,6 @@ public class GenericPopUp : MonoBehaviour
 
     public GameObject ExitButton;
 
-    private static Dictionary<string, int> ho;
-
     /// <summary>
     /// Action is matched by PopUpAction against "WatchVideo", "OK" and "RATEUS".
     /// </summary>
@@ -34,12 +31,11 @@ public class GenericPopUp : MonoBehaviour
 
     public void PopUpAction()
     {
-        string buttonAction = this.ButtonAction;
-        if (buttonAction != null)
+        if (this.ButtonAction != null)
         {
             // If no video is available, the popup stays open and shows a message instead. The
             // popup closes only when a video starts.
-            if (buttonAction == "WatchVideo")
+            if (this.ButtonAction == "WatchVideo")
             {
                 if (Singleton<GameController>.Instance.integration.isUnityRewardedVideoLoaded())
                 {
@@ -59,11 +55,11 @@ public class GenericPopUp : MonoBehaviour
                     this.ClosePopUp();
                 }
             }
-            else if (buttonAction == "OK")
+            else if (this.ButtonAction == "OK")
             {
                 this.ClosePopUp();
             }
-            else if (buttonAction == "RATEUS")
+            else if (this.ButtonAction == "RATEUS")
             {
                 // Opens the Play Store page for this app's own bundle identifier.
                 Application.OpenURL(string.Concat("https://play.google.com/store/apps/details?id=", Application.bundleIdentifier));
