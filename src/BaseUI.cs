@@ -106,7 +106,7 @@ public class BaseUI : MonoBehaviour
         this.TotalKillText.text = string.Empty;
         this.TotalXpText.text = string.Empty;
         this.TotalRewardText.text = string.Empty;
-        this.totalKill = (float)InGameController.Instance.TotalEnemiesKilled;
+        this.totalKill = InGameController.Instance.TotalEnemiesKilled;
         this.totalReward = InGameController.Instance.Reward;
         this.totalXp = InGameController.Instance.Xp;
         // The bonus check comes first, so a bonus mission is never reduced by the "Failed" rule.
@@ -115,8 +115,8 @@ public class BaseUI : MonoBehaviour
         if (InGameController.Instance.SelectedMission.Equals("Bonus Mission"))
         {
             int num = (int)this.totalKill * 10;
-            this.totalXp = this.totalXp + (float)num;
-            this.totalReward = this.totalReward + (float)num;
+            this.totalXp = this.totalXp + num;
+            this.totalReward = this.totalReward + num;
             this.GO_Title.GetComponentInChildren<Text>().text = "GAME OVER";
         }
         else if (MissionStatus.Equals("Failed"))

@@ -31,8 +31,7 @@ public class GameController : Singleton<GameController>
 
     public int getUnlockedLevels()
     {
-        int unlockedLevel = PlayerPrefs.GetInt("UnlockedLevel");
-        return unlockedLevel;
+        return PlayerPrefs.GetInt("UnlockedLevel");
     }
 
     /// <summary>

@@ -119,8 +119,7 @@ public class InGameController : MonoBehaviour {
 				seconds = Mathf.Floor (seconds);
 
 				if (SurvivalTimer > 0) {
-					string Displaymin = string.Empty;
-					Displaymin = minutes.ToString ();
+					string Displaymin = minutes.ToString ();
 					if (seconds < 10) {
 						Displaymin = Displaymin + ":0" + seconds + " ";
 					} else {
@@ -202,9 +201,7 @@ public class InGameController : MonoBehaviour {
 	public Material GetRandomZombieTexture() {
 
 		// The integer upper bound is excluded, so any texture can be chosen.
-		Material mat = ZombieTexture [Random.Range (0, ZombieTexture.Length)];
-
-		return mat;
+		return ZombieTexture [Random.Range (0, ZombieTexture.Length)];
 	}
 
 	private void DisableAllMission()

@@ -176,12 +176,7 @@ public class IntegrationManager : MonoBehaviour
 
     public bool isUnityRewardedVideoLoaded()
     {
-        bool flag = false;
-        if (Advertisement.IsReady("rewardedVideo"))
-        {
-            flag = true;
-        }
-        return flag;
+        return Advertisement.IsReady("rewardedVideo");
     }
 
     public void LogEvent(string Category, string Action, string label)

@@ -28,10 +28,9 @@ public class MainMenuTutorial : MonoBehaviour
 
     private void DisableAll()
     {
-        GameObject[] allButtons = this.AllButtons;
-        for (int i = 0; i < (int)allButtons.Length; i++)
+        for (int i = 0; i < this.AllButtons.Length; i++)
         {
-            allButtons[i].SetActive(false);
+            this.AllButtons[i].SetActive(false);
         }
     }
 
@@ -49,7 +48,7 @@ public class MainMenuTutorial : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
         // The clamp keeps extra ShowNextStep calls on the last button instead of running past the
         // array.
-        this.index = Mathf.Clamp(this.index, 0, (int)this.AllButtons.Length - 1);
+        this.index = Mathf.Clamp(this.index, 0, this.AllButtons.Length - 1);
         this.AllButtons[this.index].SetActive(true);
         yield break;
     }

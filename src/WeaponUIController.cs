@@ -201,7 +201,7 @@ public class WeaponUIController : MonoBehaviour {
 		}
 		CurrentWeaponIndex++;
 		// Clamped, not wrapped: pressing Next on the last weapon stays on the last weapon.
-		CurrentWeaponIndex = (int)Mathf.Clamp (CurrentWeaponIndex, 0, AlWeapons.Length - 1);
+		CurrentWeaponIndex = Mathf.Clamp (CurrentWeaponIndex, 0, AlWeapons.Length - 1);
 		string weaponName = AlWeapons [CurrentWeaponIndex].name;
 		UpdateWeaponUI (weaponName);
 
@@ -213,7 +213,7 @@ public class WeaponUIController : MonoBehaviour {
 		}
 		CurrentWeaponIndex--;
 		// Clamped at 0, so pressing Previous on the first weapon redraws that same weapon.
-		CurrentWeaponIndex = (int)Mathf.Clamp (CurrentWeaponIndex, 0, AlWeapons.Length - 1);
+		CurrentWeaponIndex = Mathf.Clamp (CurrentWeaponIndex, 0, AlWeapons.Length - 1);
 		string weaponName = AlWeapons [CurrentWeaponIndex].name;
 		UpdateWeaponUI (weaponName);
 	}
