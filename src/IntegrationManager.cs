@@ -97,11 +97,11 @@ public class IntegrationManager : MonoBehaviour
         Client.Init(this.BannersUnityId);
         Client.SetInterstisialsUnitID(this.InterstitialUnityId);
         SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetRewardedVideoAdUnitID(this.RewardedVideoAdUnitID);
-        Client.OnInterstitialLoaded += new Action(this.OnInterstisialsLoaded);
-        Client.OnInterstitialOpened += new Action(this.OnInterstisialsOpen);
-        SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded += new Action(this.HandleOnRewardedVideoLoaded);
-        SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdClosed += new Action(this.HandleOnRewardedVideoAdClosed);
-        SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewarded += new Action<string, int>(this.AdmobRewardedVideoComplete);
+        Client.OnInterstitialLoaded += this.OnInterstisialsLoaded;
+        Client.OnInterstitialOpened += this.OnInterstisialsOpen;
+        SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoLoaded += this.HandleOnRewardedVideoLoaded;
+        SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewardedVideoAdClosed += this.HandleOnRewardedVideoAdClosed;
+        SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.OnRewarded += this.AdmobRewardedVideoComplete;
         SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.LoadInterstitialAd();
         SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.LoadRewardedVideo();
     }
@@ -373,7 +373,7 @@ public class IntegrationManager : MonoBehaviour
         {
             ShowOptions showOption = new ShowOptions()
             {
-                resultCallback = new Action<ShowResult>(this.HandleShowResult)
+                resultCallback = this.HandleShowResult
             };
             Advertisement.Show("rewardedVideo", showOption);
         }
