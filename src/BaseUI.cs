@@ -114,9 +114,9 @@ public class BaseUI : MonoBehaviour
         // 105 XP and 130 cash.
         if (InGameController.Instance.SelectedMission.Equals("Bonus Mission"))
         {
-            int num = (int)this.totalKill * 10;
-            this.totalXp = this.totalXp + num;
-            this.totalReward = this.totalReward + num;
+            int killBonus = (int)this.totalKill * 10;
+            this.totalXp = this.totalXp + killBonus;
+            this.totalReward = this.totalReward + killBonus;
             this.GO_Title.GetComponentInChildren<Text>().text = "GAME OVER";
         }
         else if (MissionStatus.Equals("Failed"))
@@ -158,10 +158,10 @@ public class BaseUI : MonoBehaviour
         this.tempNum = 0f;
         // The step equals the whole total, so the kill count reaches its final value on the first
         // frame. A total of 0 skips the loop.
-        float single = 1f * this.totalKill;
+        float step = 1f * this.totalKill;
         while (this.tempNum < this.totalKill)
         {
-            this.tempNum = this.tempNum + single;
+            this.tempNum = this.tempNum + step;
             this.TotalKillText.text = Mathf.Round(this.tempNum).ToString();
             this.PlaytypeSound();
             yield return null;
@@ -176,10 +176,10 @@ public class BaseUI : MonoBehaviour
         this.tempNum = 0f;
         // The step is 2% of the total, so the count-up takes about 50 frames. A total of 0 gives a
         // step of 0, and the loop does not run.
-        single = 0.02f * this.totalXp;
+        step = 0.02f * this.totalXp;
         while (this.tempNum < this.totalXp)
         {
-            this.tempNum = this.tempNum + single;
+            this.tempNum = this.tempNum + step;
             this.TotalXpText.text = Mathf.Round(this.tempNum).ToString();
             this.PlaytypeSound();
             yield return null;
@@ -191,10 +191,10 @@ public class BaseUI : MonoBehaviour
         this.PlayHitSound();
         yield return new WaitForSeconds(0.5f);
         this.tempNum = 0f;
-        single = 0.02f * this.totalReward;
+        step = 0.02f * this.totalReward;
         while (this.tempNum < this.totalReward)
         {
-            this.tempNum = this.tempNum + single;
+            this.tempNum = this.tempNum + step;
             this.TotalRewardText.text = Mathf.Round(this.tempNum).ToString();
             this.PlaytypeSound();
             yield return null;

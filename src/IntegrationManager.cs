@@ -19,9 +19,9 @@ public class IntegrationManager : MonoBehaviour
 
     private MainUIController ref_MainUIController;
 
-    private string InterstitialUnityId = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
+    private string InterstitialAdUnitID = "YOUR_ADMOB_INTERSTITIAL_UNIT_ID";
 
-    private string BannersUnityId = "YOUR_ADMOB_BANNER_UNIT_ID";
+    private string BannerAdUnitID = "YOUR_ADMOB_BANNER_UNIT_ID";
 
     private string RewardedVideoAdUnitID = "YOUR_ADMOB_REWARDED_VIDEO_UNIT_ID";
 
@@ -94,8 +94,8 @@ public class IntegrationManager : MonoBehaviour
         // timeout.
         FirebaseAnalytics.SetMinimumSessionDuration(10000L);
         FirebaseAnalytics.SetSessionTimeoutDuration(1800000L);
-        Client.Init(this.BannersUnityId);
-        Client.SetInterstisialsUnitID(this.InterstitialUnityId);
+        Client.Init(this.BannerAdUnitID);
+        Client.SetInterstisialsUnitID(this.InterstitialAdUnitID);
         SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.SetRewardedVideoAdUnitID(this.RewardedVideoAdUnitID);
         Client.OnInterstitialLoaded += this.OnInterstisialsLoaded;
         Client.OnInterstitialOpened += this.OnInterstisialsOpen;
@@ -161,16 +161,16 @@ public class IntegrationManager : MonoBehaviour
         {
             return;
         }
-        GoogleMobileAdBanner item = IntegrationManager.registerdBanners[this.sceneBannerId];
-        if (!item.IsLoaded)
+        GoogleMobileAdBanner banner = IntegrationManager.registerdBanners[this.sceneBannerId];
+        if (!banner.IsLoaded)
         {
             // A banner that has not loaded yet is told not to appear once it finishes loading.
-            item.ShowOnLoad = false;
+            banner.ShowOnLoad = false;
             return;
         }
-        if (item.IsOnScreen)
+        if (banner.IsOnScreen)
         {
-            item.Hide();
+            banner.Hide();
         }
     }
 
@@ -331,20 +331,20 @@ public class IntegrationManager : MonoBehaviour
 
     public void ShowBanner()
     {
-        GoogleMobileAdBanner item;
+        GoogleMobileAdBanner banner;
         if (IntegrationManager.registerdBanners.ContainsKey(this.sceneBannerId))
         {
-            item = IntegrationManager.registerdBanners[this.sceneBannerId];
+            banner = IntegrationManager.registerdBanners[this.sceneBannerId];
         }
         else
         {
-            item = SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.CreateAdBanner(this.anchor, this.size);
-            IntegrationManager.registerdBanners.Add(this.sceneBannerId, item);
+            banner = SA.Common.Pattern.Singleton<AndroidAdMobController>.Instance.CreateAdBanner(this.anchor, this.size);
+            IntegrationManager.registerdBanners.Add(this.sceneBannerId, banner);
         }
         // A banner that is not loaded yet is not shown by this call.
-        if (item.IsLoaded && !item.IsOnScreen)
+        if (banner.IsLoaded && !banner.IsOnScreen)
         {
-            item.Show();
+            banner.Show();
         }
     }
 

@@ -30,7 +30,7 @@ public class LevelSelectionUI : MonoBehaviour
 
     public void BackClicked()
     {
-        base.StartCoroutine(this.waitForAwesomeness(2));
+        base.StartCoroutine(this.clickThenLoadScene(2));
     }
 
     public void LevelClicked(int levelNumber)
@@ -88,21 +88,21 @@ public class LevelSelectionUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The 0.1 s delay lets the click sound start before the scene changes. Argument 1 goes to
+    /// The 0.1 s delay lets the click sound start before the scene changes. Scene number 1 goes to
     /// LevelSelection and 2 goes to MissionSelection.
     /// </summary>
-    private IEnumerator waitForAwesomeness(int i)
+    private IEnumerator clickThenLoadScene(int sceneNumber)
     {
         if (SoundManager.isSoundOn() && Singleton<GameController>.Instance.soundController != null)
         {
             Singleton<GameController>.Instance.soundController.PlayButtonClick();
         }
         yield return new WaitForSeconds(0.1f);
-        if (i == 1)
+        if (sceneNumber == 1)
         {
             SceneManager.LoadScene("LevelSelection");
         }
-        else if (i == 2)
+        else if (sceneNumber == 2)
         {
             SceneManager.LoadScene("MissionSelection");
         }

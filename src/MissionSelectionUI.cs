@@ -11,19 +11,19 @@ public class MissionSelectionUI : MonoBehaviour
     public void MissionClicked(string MissionName)
     {
         Singleton<GameController>.Instance.SelectedMissionMode = MissionName;
-        base.StartCoroutine(this.waitForAwesomeness("LevelSelection"));
+        base.StartCoroutine(this.clickThenLoadScene("LevelSelection"));
     }
 
     public void BackClicked()
     {
         Singleton<GameController>.Instance.CurrentMenu = "MainMenu";
-        base.StartCoroutine(this.waitForAwesomeness("MainUI"));
+        base.StartCoroutine(this.clickThenLoadScene("MainUI"));
     }
 
     /// <summary>
     /// The 0.1 s delay lets the click sound start before the scene changes.
     /// </summary>
-    private IEnumerator waitForAwesomeness(string SceneName)
+    private IEnumerator clickThenLoadScene(string SceneName)
     {
         if (SoundManager.isSoundOn() && Singleton<GameController>.Instance.soundController != null)
         {
