@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Main menu, weapon store, popups and the ads hub (jobs 1 to 8 and 16).</summary>
+/// <summary>Main menu, weapon store, popups and the ads hub.</summary>
 public class MenuTests
 {
     /// <summary>Tries to buy the 4000-coin sniper with the starting 1500, which opens the popup.</summary>

@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>Mission selection, the missions, the end screen and pause (jobs 9 to 15 and 17).</summary>
+/// <summary>Mission selection, the missions, the end screen and pause.</summary>
 public class MissionTests
 {
     [Fact]
