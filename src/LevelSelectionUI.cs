@@ -44,7 +44,7 @@ public class LevelSelectionUI : MonoBehaviour
         this.Play();
     }
 
-    private System.Collections.IEnumerator LoadingLevel()
+    private IEnumerator LoadingLevel()
     {
         AsyncOperation loadAsync = SceneManager.LoadSceneAsync("CCC");
         while (!loadAsync.isDone)
